@@ -5,6 +5,7 @@ using System.Threading;
 using System.IO;
 using System.Text;
 using System.Net;
+using System.Linq;
 namespace ComicDown.Model
 {
 	public class Comic :DataModelBase
@@ -136,6 +137,8 @@ namespace ComicDown.Model
 		{
 			if (OnComicSaveStart != null)
 				OnComicSaveStart (this);
+			this.IsDownloading = true;
+			this.DownloadTimes += 1;
 				
 			this.GetData(o=>this.SaveEpisodes());
 			if (OnComicSaveEnd != null)

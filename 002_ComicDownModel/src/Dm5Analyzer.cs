@@ -1,5 +1,3 @@
-using ComicDown.IO;
-using ComicDown.View;
 using HtmlAgilityPack;
 using Fizzler.Systems.HtmlAgilityPack;
 using System;

@@ -138,6 +138,9 @@ namespace ComicDown.Model
         /// </summary>
         protected void GetNewJobs()
         {
+            // Jobs left waiting by threads that were stopped, or that ended as they came, run on
+            // new threads.
+            if (RunningCount == 0 && WaitingCount > 0) Run();
             // Only a fully idle runner takes a new queue.
             if (RunningCount == 0 && WaitingCount == 0)
             {

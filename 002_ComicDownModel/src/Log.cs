@@ -147,7 +147,7 @@ namespace ComicDown.Model
             // flushes the rest on the calling thread.
             while (ThreadPool.RunningCount > 0 || ThreadPool.WaitingCount > 0)
             {
-                Thread.Sleep(500);
+                System.Threading.Thread.Sleep(500);
             }
             Save();
         }

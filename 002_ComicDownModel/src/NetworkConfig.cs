@@ -36,8 +36,8 @@ namespace ComicDown.Model
         public static void TestConnection(DownloadStringCompletedEventHandler client_DownloadStringCompleted) {
             WebClient client = new WebClient();
             Uri url = new Uri(Config.TestConnectionUrl);
-            client.DownloadStringAsync(url);
             client.DownloadStringCompleted += client_DownloadStringCompleted;
+            client.DownloadStringAsync(url);
         }
     }
 }

@@ -1,6 +1,6 @@
 namespace ComicDown.Model
 {
-    public class EpisodeListPage : Page
+    public class ComicPage : Page
     {
         public Comic Comic { get; set; }
 
