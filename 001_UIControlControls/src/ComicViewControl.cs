@@ -103,7 +103,7 @@ namespace UIControl.Controls
                 }
 
                 if (null != _comic)
-                    _label_latest.Content = _comic.FinishStatus;
+                    _label_latest.Content = _comic.Newest;
 
                 return _label_latest;
             }
@@ -121,7 +121,7 @@ namespace UIControl.Controls
                 }
 
                 if (null != _comic)
-                    _label_lastdownload.Content = _comic.FinishStatus;
+                    _label_lastdownload.Content = _comic.LastDownloadEpisodeName;
 
                 return _label_lastdownload;
             }
@@ -163,7 +163,7 @@ namespace UIControl.Controls
         /// On pbStar, InitialImage means favourited and ErrorImage means not favourited. The same
         /// pairing is used for pbInform.
         /// </summary>
-        public Image FavouriteImage
+        public System.Drawing.Image FavouriteImage
         {
             get
             {
@@ -187,7 +187,8 @@ namespace UIControl.Controls
 
         /// <summary>
         /// Does nothing when no comic is set. Otherwise it refreshes every field from _comic and
-        /// sets the start button to match the comic's download state.
+        /// sets the start button to match the comic's download state: busy only while a download
+        /// runs.
         /// </summary>
         public void Bind()
         {
@@ -207,7 +208,7 @@ namespace UIControl.Controls
 
             pbStar.Image = FavouriteImage;
 
-            if (_comic.IsDownloadDone)
+            if (_comic.IsDownloadDone || !_comic.IsDownloading)
                 FinishDownload();
             else
                 BeginDownload();
@@ -385,7 +386,7 @@ namespace UIControl.Controls
 
             if (null != OnInformClicked)
                 OnInformClicked(_comic);
-            Log.Add(_comic, LogType.Informed);
+            Log.Add(_comic, LogType.Inform);
         }
 
         public void UnSelectpbInform()

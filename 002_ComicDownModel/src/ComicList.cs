@@ -39,8 +39,9 @@ namespace ComicDown.Model
 		/// <summary>
 		/// Hides List.AddRange, so calls made through a List&lt;Comic&gt; reference skip the
 		/// duplicate check. A comic counts as a duplicate when both the name string and the page
-		/// match.
+		/// match. Calls run one at a time, as the pages of several sites add at once.
 		/// </summary>
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		public new void AddRange(IEnumerable<Comic> range)
 		{
 			int c = 0;

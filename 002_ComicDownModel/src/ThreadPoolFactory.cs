@@ -2,18 +2,20 @@ using Utilities;
 using System.Collections.Generic;
 using System.Threading;
 using System.Security.Cryptography;
+using System.Runtime.CompilerServices;
 
 namespace ComicDown.Model
 {
     /// <summary>
     /// Lazily created shared pools, one for each stage: comic, episode, image analysis and image
-    /// download.
+    /// download. Each is made once, also when pool threads first ask for it at the same time.
     /// </summary>
     public static class ThreadPoolFactory
     {
         private static ThreadPool _threadPoolForComic;
         public static ThreadPool ThreadPoolForComic
         {
+            [MethodImpl(MethodImplOptions.Synchronized)]
             get
             {
                 if (_threadPoolForComic == null)
@@ -29,6 +31,7 @@ namespace ComicDown.Model
         private static ThreadPool _threadPoolForEpisode;
         public static ThreadPool ThreadPoolForEpisode
         {
+            [MethodImpl(MethodImplOptions.Synchronized)]
             get
             {
                 if (_threadPoolForEpisode == null)
@@ -42,6 +45,7 @@ namespace ComicDown.Model
         private static ThreadPool _threadPoolForImageAnalyze;
         public static ThreadPool ThreadPoolForImageAnalyze
         {
+            [MethodImpl(MethodImplOptions.Synchronized)]
             get
             {
                 if (_threadPoolForImageAnalyze == null)
@@ -55,6 +59,7 @@ namespace ComicDown.Model
         private static ThreadPool _threadPoolForImageDownload;
         public static ThreadPool ThreadPoolForImageDownload
         {
+            [MethodImpl(MethodImplOptions.Synchronized)]
             get
             {
                 if (_threadPoolForImageDownload == null)

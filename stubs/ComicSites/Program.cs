@@ -46,6 +46,20 @@ namespace ComicSites
             _listener.Prefixes.Add(string.Format("http://*:{0}/", port));
         }
 
+        /// <summary>
+        /// Starts a server for the given folder on a port that is free on this machine.
+        /// </summary>
+        public static ComicSitesServer StartOnFreePort(string root)
+        {
+            var probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var server = new ComicSitesServer(port, root);
+            server.Start();
+            return server;
+        }
+
         public void Start()
         {
             _listener.Start();

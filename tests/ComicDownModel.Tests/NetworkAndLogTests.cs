@@ -39,7 +39,7 @@ namespace ComicDownModel.Tests
         }
 
         [Fact]
-        public void AFullBatchOfRecordsIsPostedEncoded()
+        public void AFullBatchIsPostedEncodedAndSaveAllSendsTheRest()
         {
             int before = Sites.Logs.Count;
             for (int i = 0; i < Config.LogBufferAmount; i++)
@@ -52,6 +52,10 @@ namespace ComicDownModel.Tests
                 .Split(new[] { "$$$" }, StringSplitOptions.None);
             Assert.Equal(Config.LogBufferAmount, records.Length);
             Assert.EndsWith("|||action 9", records[9]);
+
+            Log.Add("the rest");
+            Log.SaveAll();
+            Assert.EndsWith("|||the rest", Encoding.UTF8.GetString(Convert.FromBase64String(Sites.Logs.Last())));
         }
     }
 }

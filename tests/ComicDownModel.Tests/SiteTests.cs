@@ -116,7 +116,7 @@ namespace ComicDownModel.Tests
                 Directory.CreateDirectory(Path.GetDirectoryName(copy));
                 File.Copy(file, copy);
             }
-            var server = StartSites(root);
+            var server = ComicSites.ComicSitesServer.StartOnFreePort(root);
             NetworkConfig.SetProxy("127.0.0.1", server.Port.ToString(), "", "");
             Comic comic = Fill(new Comic("海贼王", new Uri("http://www.comicspot.net/comic/1/"), SystemData.SiteList[0]));
             try

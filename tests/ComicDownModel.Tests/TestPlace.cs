@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using ComicDown.Model;
 using ComicSites;
 using Xunit;
@@ -18,7 +16,7 @@ namespace ComicDownModel.Tests
     public abstract class TestPlace
     {
         public static readonly string SitesFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sites");
-        protected static readonly ComicSitesServer Sites = StartSites(SitesFolder);
+        protected static readonly ComicSitesServer Sites = ComicSitesServer.StartOnFreePort(SitesFolder);
         protected readonly string Folder;
 
         protected TestPlace()
@@ -27,20 +25,6 @@ namespace ComicDownModel.Tests
             Directory.CreateDirectory(Folder);
             Environment.CurrentDirectory = Folder;
             NetworkConfig.SetProxy("127.0.0.1", Sites.Port.ToString(), "", "");
-        }
-
-        /// <summary>
-        /// Starts a stand-in on a free port, serving the given folder.
-        /// </summary>
-        protected static ComicSitesServer StartSites(string root)
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            var server = new ComicSitesServer(port, root);
-            server.Start();
-            return server;
         }
 
         public static void WaitUntil(Func<bool> condition, int seconds = 30)
