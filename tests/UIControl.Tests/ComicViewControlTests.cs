@@ -107,17 +107,15 @@ namespace UIControl.Tests
 
             Assert.Equal("海贼王", Find<GroupBox>(_view, "gbComicInfo").Text);
             Assert.Equal(comic.CoverImageUri.AbsoluteUri, Find<PictureBox>(_view, "pbCover").ImageLocation);
-            Assert.Equal("作  者：作者1", _view.LabelAuthor.Text);
-            Assert.Equal("连载中", _view.LabelStatus.Content);
-            Assert.Equal("第2话", _view.LabelLatest.Content);
-            Assert.Equal("第1话", _view.LabelLastDownload.Content);
-            Assert.Equal("漫点", _view.LabelSource.Content);
-            Assert.Equal(comic.PageUrl, _view.LabelSource.Link);
+            var info = Find<Panel>(_view, "pInfo");
+            Assert.Equal(new[] { "来  源：漫点", "最近下载：第1话", "最新话：第2话", "状  态：连载中", "作  者：作者1" },
+                info.Controls.Cast<Control>().Select(c => c.Text));
+            Assert.Equal(comic.PageUrl, info.Controls.OfType<UIControl.Component.InfoLinkLabel>().Single().Link);
 
             var spinner = Find<PictureBox>(_view, "pbListLoading");
             _view.ShowLoading();
             _view.ShowLoading();
-            Assert.Equal("", _view.LabelAuthor.Content);
+            Assert.Equal("作  者：", info.Controls[4].Text);
             _view.HideLoading();
             Assert.True(spinner.Visible);
             _view.HideLoading();
@@ -209,6 +207,7 @@ namespace UIControl.Tests
                     if (dialog == null) return;
                     timer.Stop();
                     action(dialog);
+                    if (dialog.Visible) dialog.Close();
                 };
                 timer.Start();
                 Find<Button>(_view, "btnSettings").PerformClick();
@@ -228,14 +227,15 @@ namespace UIControl.Tests
             Assert.Equal(5, Config.Retry_Times);
             Assert.True(Config.FolderWithSiteName);
 
+            Config.Retry_Times = 4;
             WithSettings(d =>
             {
                 shown = Find<NumericUpDown>(d, "nudRetryTimes").Value;
                 Find<NumericUpDown>(d, "nudRetryTimes").Value = 9;
                 Find<Button>(d, "btnCancel").PerformClick();
             });
-            Assert.Equal(5, shown);
-            Assert.Equal(5, Config.Retry_Times);
+            Assert.Equal(4, shown);
+            Assert.Equal(4, Config.Retry_Times);
 
             IWebProxy proxy = WebRequest.DefaultWebProxy;
             string message = null;
