@@ -48,36 +48,38 @@ namespace UIControl.Controls
         }
 
         /// <summary>
-        /// The proxy as entered, in NetworkConfig's order: none, the system's, the given one.
+        /// Applies the proxy as entered, in NetworkConfig's order: none, the system's, the given
+        /// one. A proxy that NetworkConfig refuses is told on the dialog and gives false.
         /// </summary>
-        private void ApplyProxy()
+        private bool ApplyProxy()
         {
-            switch (cbProxy.SelectedIndex)
+            try
             {
-                case 0:
-                    NetworkConfig.SetProxyToNull();
-                    break;
-                case 1:
-                    NetworkConfig.SetProxyAsSystemProxy();
-                    break;
-                default:
-                    NetworkConfig.SetProxy(txtProxyAddress.Text, txtProxyPort.Text, txtProxyUsername.Text, txtProxyPassword.Text);
-                    break;
+                switch (cbProxy.SelectedIndex)
+                {
+                    case 0:
+                        NetworkConfig.SetProxyToNull();
+                        break;
+                    case 1:
+                        NetworkConfig.SetProxyAsSystemProxy();
+                        break;
+                    default:
+                        NetworkConfig.SetProxy(txtProxyAddress.Text, txtProxyPort.Text, txtProxyUsername.Text, txtProxyPassword.Text);
+                        break;
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                lblMessage.Text = ex.Message;
+                return false;
             }
         }
 
         private void btnTest_Click(object sender, EventArgs e)
         {
             if (!_tested) _proxyBeforeTest = WebRequest.DefaultWebProxy;
-            try
-            {
-                ApplyProxy();
-            }
-            catch (Exception ex)
-            {
-                lblMessage.Text = ex.Message;
-                return;
-            }
+            if (!ApplyProxy()) return;
             _tested = true;
             lblMessage.Text = "正在测试...";
             NetworkConfig.TestConnection((o, args) =>
@@ -88,15 +90,7 @@ namespace UIControl.Controls
 
         private void btnOK_Click(object sender, EventArgs e)
         {
-            try
-            {
-                ApplyProxy();
-            }
-            catch (Exception ex)
-            {
-                lblMessage.Text = ex.Message;
-                return;
-            }
+            if (!ApplyProxy()) return;
 
             Config.BasePath = txtBasePath.Text;
             Config.Page_ThreadLimit = (int)nudPageThreads.Value;
