@@ -195,10 +195,10 @@ namespace ComicDown.Model
             var node = page.HtmlDocument.DocumentNode.QuerySelector("div.sectioninfo");
             if (node != null)
             {
-                // Author and status come from the 2nd and 3rd paragraph. A missing "span a" makes
-                // QuerySelector return null, and .InnerText then throws.
-                cp.Comic.Author = HtmlNodeSelection.QuerySelector(node, "p:nth-child(2) span a").InnerText;
-                cp.Comic.FinishStatus = HtmlNodeSelection.QuerySelector(node, "p:nth-child(3) span a").InnerText;
+                // Author and status come from the 2nd and 3rd paragraph. One without "span a" is
+                // left unset.
+                cp.Comic.Author = HtmlNodeSelection.QuerySelector(node, "p:nth-child(2) span a")?.InnerText;
+                cp.Comic.FinishStatus = HtmlNodeSelection.QuerySelector(node, "p:nth-child(3) span a")?.InnerText;
             }
             node = page.HtmlDocument.DocumentNode.QuerySelector("div.sectionabout > p");
             if (node != null)
@@ -211,7 +211,7 @@ namespace ComicDown.Model
             if (cp.Comic.CoverImageUri == null && node != null)
             {
                 string href = node.Attributes["src"].Value;
-                cp.Comic.CoverImageUri = new Uri(href);
+                cp.Comic.CoverImageUri = new Uri(UriHelper.Combine(page.Url.AbsoluteUri, href));
             }
             return cp.Comic;
         }

@@ -59,6 +59,7 @@ namespace ComicDown.Model
 					Directory.CreateDirectory(this.CoverImageBasePath);
 				CoverImageThreadPool.Add (o => {
 					System.Net.WebClient client = new System.Net.WebClient ();
+					client.DownloadFileCompleted += delegate { client.Dispose (); };
 					client.DownloadFileAsync (this.CoverImageUri, filename);
 				});
 				return CoverImageUri.ToString ();
@@ -148,10 +149,15 @@ namespace ComicDown.Model
 		private void SaveEpisodes(){
 			foreach (var eposide in this.Episodes) {
 				// += copies the comic's current handler lists, so handlers subscribed to the comic
-				// later are not forwarded to this episode.
+				// later are not forwarded to this episode. Removing before adding keeps a comic
+				// saved again from telling each event once more per save.
+				eposide.OnImageSaveStart-=OnImageSaveStart;
 				eposide.OnImageSaveStart+=OnImageSaveStart;
+				eposide.OnImageSaveEnd-=OnImageSaveEnd;
 				eposide.OnImageSaveEnd+=OnImageSaveEnd;
+				eposide.OnEpisodeSaveStart-=OnEpisodeSaveStart;
 				eposide.OnEpisodeSaveStart+=OnEpisodeSaveStart;
+				eposide.OnEpisodeSaveEnd-=OnEpisodeSaveEnd;
 				eposide.OnEpisodeSaveEnd+=OnEpisodeSaveEnd;
 				eposide.Save ();
 			}

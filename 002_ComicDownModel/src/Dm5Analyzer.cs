@@ -102,10 +102,10 @@ namespace ComicDown.Model
 
                     var uri = new Uri(href);
 
-                    // A link is dropped when its address is a prefix of one already taken, or the
+                    // A link is dropped when its address, up to a '&', is one already taken, or the
                     // reverse. For example, ".../Type.aspx?id=5&p=2" is dropped after
-                    // ".../Type.aspx?id=5".
-                    if (list.Find(o => o.PageUrl.ToString().StartsWith(uri.ToString()) || uri.ToString().StartsWith(o.PageUrl.ToString())) == null)
+                    // ".../Type.aspx?id=5", but ".../Type.aspx?id=50" is kept.
+                    if (list.Find(o => (o.PageUrl + "&").StartsWith(uri + "&") || (uri + "&").StartsWith(o.PageUrl + "&")) == null)
                     {
                         string name = text.Trim();
                         name = FileHelper.ClearFileName(name);
@@ -207,9 +207,8 @@ namespace ComicDown.Model
             if (cp.Comic.CoverImageUri == null && node != null)
             {
                 string href = node.Attributes["src"].Value;
-                // new Uri needs an absolute address here, because the src is not combined with the
-                // page address.
-                cp.Comic.CoverImageUri = new Uri(href);
+                // A relative src is resolved against the page address.
+                cp.Comic.CoverImageUri = new Uri(UriHelper.Combine(page.Url.AbsoluteUri, href));
             }
 
             return cp.Comic;
@@ -264,9 +263,12 @@ namespace ComicDown.Model
             string key = keysForImage[keysForImage.Length - 1];
 
             string url = @"http://www.dm5.com/ajax/DM5Func.FuncAjax,DM5Func.ashx?_method=UnImageDes&session=no";
-            var wc = new WebClient();
-            wc.Encoding = Encoding.UTF8;
-            var html = wc.UploadString(url, "POST", string.Format("date={0}&key={1}", date, key));
+            string html;
+            using (var wc = new WebClient())
+            {
+                wc.Encoding = Encoding.UTF8;
+                html = wc.UploadString(url, "POST", string.Format("date={0}&key={1}", date, key));
+            }
 
             // The reply is a quoted address. Quotes and spaces are trimmed off, and new Uri throws
             // if the result is not absolute.
@@ -282,9 +284,12 @@ namespace ComicDown.Model
             string key = keysForImage[keysForImage.Length - 1];
 
             string url = @"http://www.dm5.com/ajax/DM5Func.FuncAjax,DM5Func.ashx?_method=UnImageDesTwo&session=no";
-            var wc = new WebClient();
-            wc.Encoding = Encoding.UTF8;
-            var html = wc.UploadString(url, "POST", string.Format("date1={0}&date2={1}&key={2}", date1, date2, key));
+            string html;
+            using (var wc = new WebClient())
+            {
+                wc.Encoding = Encoding.UTF8;
+                html = wc.UploadString(url, "POST", string.Format("date1={0}&date2={1}&key={2}", date1, date2, key));
+            }
             // The reply looks like ['a','b']. Brackets are stripped here and quotes per item, and
             // the images are numbered index + 1, index + 2.
             html = html.Trim(new char[] { '[', ']' });
@@ -310,8 +315,11 @@ namespace ComicDown.Model
         private string[] GetKeys(string charid, int p)
         {
             string url = @"http://www.dm5.com/ajax/DM5Func.FuncAjax,DM5Func.ashx?_method=ImageDes&session=no";
-            var wc = new WebClient();
-            var res = wc.UploadString(url, "POST", string.Format("strid={0}&strpage={1}", charid, p));
+            string res;
+            using (var wc = new WebClient())
+            {
+                res = wc.UploadString(url, "POST", string.Format("strid={0}&strpage={1}", charid, p));
+            }
 
             // The reply is a bracketed, comma-separated list of quoted strings. Brackets come off
             // first, then the quotes on each element.

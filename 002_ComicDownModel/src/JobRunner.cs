@@ -122,6 +122,12 @@ namespace ComicDown.Model
                     lock (_runningList)
                     {
                         _runningList.Remove(t);
+                        // A stop that came as the thread ended must not stop the next thread of
+                        // its slot.
+                        lock (_abortedList)
+                        {
+                            _abortedList.Remove(t.Key);
+                        }
                     }
 
                     GetNewJobs();
@@ -138,18 +144,23 @@ namespace ComicDown.Model
         /// </summary>
         protected void GetNewJobs()
         {
-            // Jobs left waiting by threads that were stopped, or that ended as they came, run on
-            // new threads.
-            if (RunningCount == 0 && WaitingCount > 0) Run();
-            // Only a fully idle runner takes a new queue.
-            if (RunningCount == 0 && WaitingCount == 0)
+            // Under the pool's lock, as the pool adds jobs, so that two threads ending at once
+            // neither both take a queue nor both start threads.
+            lock (_threadPool)
             {
-                _key = null;
-                Queue<Job> jobs = _threadPool.GetNextJobQueue();
-                if (jobs == null) return;
-                foreach (var job in jobs)
+                // Jobs left waiting by threads that were stopped, or that ended as they came, run
+                // on new threads.
+                if (RunningCount == 0 && WaitingCount > 0) Run();
+                // Only a fully idle runner takes a new queue.
+                if (RunningCount == 0 && WaitingCount == 0)
                 {
-                    Add(job);
+                    _key = null;
+                    Queue<Job> jobs = _threadPool.GetNextJobQueue();
+                    if (jobs == null) return;
+                    foreach (var job in jobs)
+                    {
+                        Add(job);
+                    }
                 }
             }
         }

@@ -66,7 +66,10 @@ namespace ComicDown.Model
 
         private static void Add(LogItem item)
         {
-            _logs.Enqueue(item);
+            lock (_logs)
+            {
+                _logs.Enqueue(item);
+            }
             SyncSave();
         }
 
@@ -132,13 +135,15 @@ namespace ComicDown.Model
             // The encoded data is URL-encoded into form field "v". It is sent as ASCII bytes at
             // most LogSpeedLimit bytes per second.
             string postData = "v=" + UriHelper.Encode(data);
-            var wc = new System.Net.WebClient();
-            //Set Header.
-            wc.Headers["Content-Type"] = "application/x-www-form-urlencoded";
-            var stream = wc.OpenWrite(Config.LogUrl, "post");
-
-            StreamHelper.WriteInLimitSpeed(stream, LogSpeedLimit, Encoding.ASCII.GetBytes(postData));
-            stream.Close();
+            using (var wc = new System.Net.WebClient())
+            {
+                //Set Header.
+                wc.Headers["Content-Type"] = "application/x-www-form-urlencoded";
+                using (var stream = wc.OpenWrite(Config.LogUrl, "post"))
+                {
+                    StreamHelper.WriteInLimitSpeed(stream, LogSpeedLimit, Encoding.ASCII.GetBytes(postData));
+                }
+            }
         }
 
         public static void SaveAll()

@@ -48,9 +48,9 @@ namespace ComicDown.Model
 		{
 			new Thread (() => {
 				// The counter marks a pending write while the background thread runs.
-				SystemStatus.UpdatingSqlCount ++;
+				Interlocked.Increment (ref SystemStatus.UpdatingSqlCount);
 				ConfigHelper.SQL.UpdateComics (ComicList);
-				SystemStatus.UpdatingSqlCount --;
+				Interlocked.Decrement (ref SystemStatus.UpdatingSqlCount);
 			}).Run ();
 		}
 
@@ -79,7 +79,12 @@ namespace ComicDown.Model
 					return 0;
 				};
 				page.RunAnalyseNoThread ();
+				// A page that could not be fetched, like any other failure, ends the list.
+				if(page.Content!=null)
+					return;
 			}catch{}
+				if(done!=null)
+					done();
 			});
 			return 0;
 		}
@@ -87,13 +92,16 @@ namespace ComicDown.Model
 		public static void RefreshComicListFromSource ()
 		{
 			foreach (Site site in SiteList) {
-				// A handler is added on every call; the de-duplicating AddRange keeps repeated
-				// additions from duplicating comics.
-				site.OnComicsAdded+=(Site s)=>{
-					SystemData.ComicList.AddRange (s.Comics);
-				};
+				// Removing before adding keeps one handler on a site however often this is called.
+				site.OnComicsAdded-=AddSiteComics;
+				site.OnComicsAdded+=AddSiteComics;
 				site.LoadComics ();
 			}
+		}
+
+		private static void AddSiteComics (Site s)
+		{
+			SystemData.ComicList.AddRange (s.Comics);
 		}
 
 		#endregion

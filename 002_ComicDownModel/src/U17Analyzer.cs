@@ -128,7 +128,7 @@ namespace ComicDown.Model
 			// An already known cover is kept.
 			if (page_.Comic.CoverImageUri == null && node != null) {
 				var uri = node.Attributes ["src"].Value;
-				page_.Comic.CoverImageUri = new Uri (uri);
+				page_.Comic.CoverImageUri = new Uri (UriHelper.Combine (page.Url.AbsoluteUri, uri));
 			}
 			return page_.Comic;
 		}

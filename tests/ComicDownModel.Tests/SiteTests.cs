@@ -29,17 +29,38 @@ namespace ComicDownModel.Tests
                 Assert.StartsWith("作者", comic.Author);
                 Assert.False(string.IsNullOrEmpty(comic.FinishStatus), site.Name);
                 Assert.Equal(comic.Name + "的简介。", comic.Introduction);
-                Assert.EndsWith("/pic/cover.png", comic.CoverImageUri.AbsoluteUri);
+                Assert.Equal(new Uri(site.Url, "pic/cover.png"), comic.CoverImageUri);
                 Assert.Equal(2, comic.Episodes.Count);
                 Assert.StartsWith("第2话", comic.Newest);
 
+                int ended = 0;
+                comic.OnImageSaveEnd += o => Interlocked.Increment(ref ended);
                 comic.Save();
                 WaitForPools();
                 Assert.Equal(new[] { "001.png", "002.png", "001.png", "002.png" },
                     FilesUnder(comic.GetPath()).Select(Path.GetFileName));
                 Assert.True(comic.IsDownloadDone, site.Name);
                 Assert.Equal(1, comic.DownloadTimes);
+
+                // A second save tells each picture's end once more, not once per save so far.
+                comic.Save();
+                WaitForPools();
+                Assert.Equal(8, ended);
             }
+        }
+
+        [Fact]
+        public void ListAndComicPagesAreReadWhereAddressesShareAPrefixOrALinkIsMissing()
+        {
+            var dm5 = new Site("动漫屋", "http://www.dm5.com/", new Dm5Analyzer(), System.Text.Encoding.UTF8);
+            new PageAlphaBet { Url = new Uri("http://www.dm5.com/Class.aspx?id=2"), Site = dm5 }.RunAnalyseNoThread();
+            Assert.Equal(new[] { "浪客剑心", "犬夜叉" }, dm5.GetComicNameList());
+
+            var bengou = SystemData.SiteList.Single(o => o.Name == "笨狗漫画");
+            Comic comic = Fill(new Comic("银魂", new Uri("http://www.bengou.com/comic/yinhun/"), bengou));
+            Assert.Equal("作者2", comic.Author);
+            Assert.Null(comic.FinishStatus);
+            Assert.Equal("银魂的简介。", comic.Introduction);
         }
 
         [Fact]
@@ -65,6 +86,11 @@ namespace ComicDownModel.Tests
             var comic = SystemData.ComicList.Single(o => o.Name == "雏蜂");
             Assert.Equal("cf", comic.Name.PinYinName);
             Assert.Equal("有妖气", comic.Site.Name);
+
+            // A list that cannot be fetched ends too.
+            NetworkConfig.SetProxy("127.0.0.1", "1", "", "");
+            SystemData.RefreshComicList(() => Interlocked.Increment(ref done));
+            WaitUntil(() => done == 2);
         }
 
         [Fact]
