@@ -207,6 +207,7 @@ namespace UIControl.Controls
             LabelSource.Link = _comic.PageUrl;
 
             pbStar.Image = FavouriteImage;
+            pbInform.Image = _comic.IsInformed ? pbInform.InitialImage : pbInform.ErrorImage;
 
             if (_comic.IsDownloadDone || !_comic.IsDownloading)
                 FinishDownload();

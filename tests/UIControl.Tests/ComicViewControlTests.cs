@@ -157,6 +157,8 @@ namespace UIControl.Tests
             Assert.Same(star.ErrorImage, star.Image);
             Assert.Equal(2, favourites);
             Assert.Equal(1, informs);
+            Bind(() => _view.SetComic(NewComic(true)));
+            Assert.Same(bell.ErrorImage, bell.Image);
 
             Log.SaveAll();
             string logs = string.Join("$$$", Sites.Logs.Skip(logsBefore).Select(o => Encoding.UTF8.GetString(Convert.FromBase64String(o))));
