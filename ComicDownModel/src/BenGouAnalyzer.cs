@@ -197,8 +197,8 @@ namespace ComicDown.Model
             {
                 // Author and status come from the 2nd and 3rd paragraph. One without "span a" is
                 // left unset.
-                cp.Comic.Author = HtmlNodeSelection.QuerySelector(node, "p:nth-child(2) span a")?.InnerText;
-                cp.Comic.FinishStatus = HtmlNodeSelection.QuerySelector(node, "p:nth-child(3) span a")?.InnerText;
+                cp.Comic.Author = node.QuerySelector("p:nth-child(2) span a")?.InnerText;
+                cp.Comic.FinishStatus = node.QuerySelector("p:nth-child(3) span a")?.InnerText;
             }
             node = page.HtmlDocument.DocumentNode.QuerySelector("div.sectionabout > p");
             if (node != null)
@@ -260,7 +260,7 @@ namespace ComicDown.Model
             if (node != null)
             {
                 var src = node.Attributes["src"].Value;
-                src = src = UriHelper.Combine(page.Url.AbsoluteUri, src);
+                src = UriHelper.Combine(page.Url.AbsoluteUri, src);
                 ((ImagePage)page).Image.Url = new Uri(src);
             }
             return ((ImagePage)page).Image;

@@ -50,7 +50,7 @@ namespace ComicDown.Model
 				if(CoverImageUri==null)
 					return string.Empty;
 				string file = Path.GetFileName (CoverImageUri.AbsolutePath);
-				file = (string)Name + "_" + file;
+				file = Name + "_" + file;
 				string filename = Path.Combine (CoverImageBasePath, file);
 				var info = new System.IO.FileInfo (filename);
 				if (info.Exists && info.Length > 0)

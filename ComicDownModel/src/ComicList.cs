@@ -95,7 +95,7 @@ namespace ComicDown.Model
 		{
 			List<string> list = new List<string> ();
 			foreach (var comic in comics) {
-				list.Add ((string)comic.Name);
+				list.Add (comic.Name);
 			}
 			return list;
 		}

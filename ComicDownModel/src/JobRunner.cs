@@ -118,15 +118,14 @@ namespace ComicDown.Model
                 // RunningCount 0 and pulls the next queue.
                 thread.OnEnd += delegate()
                 {
-                    Thread t = thread;
                     lock (_runningList)
                     {
-                        _runningList.Remove(t);
+                        _runningList.Remove(thread);
                         // A stop that came as the thread ended must not stop the next thread of
                         // its slot.
                         lock (_abortedList)
                         {
-                            _abortedList.Remove(t.Key);
+                            _abortedList.Remove(thread.Key);
                         }
                     }
 

@@ -63,10 +63,7 @@ namespace ComicDown.Model
             };
 
             WebClient wc = new WebClient();
-            byte[] buffer = wc.UploadValues(Url, "post", nvc);
-
-
-            return buffer;
+            return wc.UploadValues(Url, "post", nvc);
         }
 
         protected override void LoadHtml() { }

@@ -32,7 +32,6 @@ namespace ComicDown.Model
 			string uri = next.Attributes ["href"].Value;
 			uri = UriHelper.Clear (uri);
 			uri = UriHelper.Combine (page.Url.AbsoluteUri, uri);
-			Uri next_uri = new Uri (uri);
 			return new PageAlphaBet (){ BasePath = (page as PageAlphaBet).BasePath, Encoding =  page.Site.Encoding, Url =new Uri(uri) ,Site = page.Site};
 		}
 		
@@ -133,13 +132,13 @@ namespace ComicDown.Model
 			return page_.Comic;
 		}
 		
-		public List<Model.Image> GetImages (Page page)
+		public List<Image> GetImages (Page page)
 		{
 			var nodes = page.HtmlDocument.DocumentNode.QuerySelectorAll ("#comicShow option");
 			// The hidden #c and #m fields must exist, or this throws.
 			string c = page.HtmlDocument.DocumentNode.QuerySelector ("#c").Attributes["value"].Value;
 			string m = page.HtmlDocument.DocumentNode.QuerySelector ("#m").Attributes["value"].Value;
-			List<Model.Image> list = new List<Model.Image> ();
+			List<Image> list = new List<Image> ();
 			foreach (var node in nodes) {
 				var v = node.Attributes ["value"].Value;
 				string host = UriHelper.GetHost (page.Url.ToString());
@@ -149,20 +148,20 @@ namespace ComicDown.Model
 				Uri uri_imagepage = new Uri (url);
 				if (list.Any (o => o.PageUrl.Equals (uri_imagepage)))
 					continue;
-				var image = new Model.Image (((page as EpisodePage).Episode),StringHelper.GetNumber (name),uri_imagepage);
+				var image = new Image (((page as EpisodePage).Episode),StringHelper.GetNumber (name),uri_imagepage);
 				list.Add (image);
 			}
 			return list;
 		}
 		
-		public Model.Image GetImage (Page page)
+		public Image GetImage (Page page)
 		{
 			var node = page.HtmlDocument.DocumentNode.QuerySelector ("img#cur_pic");
 			if (node != null) {
 				string src = node.Attributes ["src"].Value;
 				// A relative src is resolved against the page URL; without img#cur_pic the image
 				// URL is left as it was.
-				src =src= UriHelper.Combine (page.Url.AbsoluteUri, src);
+				src = UriHelper.Combine (page.Url.AbsoluteUri, src);
 				(page as ImagePage).Image.Url = new Uri (src);
 			}
 			return (page as ImagePage).Image;

@@ -60,10 +60,9 @@ namespace UIControl.Controls
         {
             get
             {
-                string t = "作  者：";
                 if (null == _label_author)
                 {
-                    _label_author = CreateLabel(t);
+                    _label_author = CreateLabel("作  者：");
                 }
 
                 if (null != _comic)
@@ -78,10 +77,9 @@ namespace UIControl.Controls
         {
             get
             {
-                string t = "状  态：";
                 if (null == _label_status)
                 {
-                    _label_status = CreateLabel(t);
+                    _label_status = CreateLabel("状  态：");
                 }
 
                 if (null != _comic)
@@ -96,10 +94,9 @@ namespace UIControl.Controls
         {
             get
             {
-                string t = "最新话：";
                 if (null == _label_latest)
                 {
-                    _label_latest = CreateLabel(t);
+                    _label_latest = CreateLabel("最新话：");
                 }
 
                 if (null != _comic)
@@ -114,10 +111,9 @@ namespace UIControl.Controls
         {
             get
             {
-                string t = "最近下载：";
                 if (null == _label_lastdownload)
                 {
-                    _label_lastdownload = CreateLabel(t);
+                    _label_lastdownload = CreateLabel("最近下载：");
                 }
 
                 if (null != _comic)
@@ -131,10 +127,9 @@ namespace UIControl.Controls
         {
             get
             {
-                string t = "来  源：";
                 if (null == _label_source)
                 {
-                    _label_source = CreateLinkLabel(t);
+                    _label_source = CreateLinkLabel("来  源：");
                 }
 
                 if (null != _comic)
