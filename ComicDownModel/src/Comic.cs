@@ -266,11 +266,11 @@ namespace ComicDown.Model
 
 		public Episode NewestEpisode{ get; set; }
 
-		public void StartInform (int second, Something thing, bool isDownload)
+		public void StartInform (int second, NewEpisodeEvent onNewEpisode, bool isDownload)
 		{
 			// Only one informer per comic runs at a time.
 			this.StopInform ();
-			this._informer = new Informer (this, second, thing, isDownload);
+			this._informer = new Informer (this, second, onNewEpisode, isDownload);
 		}
 
 		public void StopInform ()

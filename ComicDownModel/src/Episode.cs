@@ -175,7 +175,7 @@ namespace ComicDown.Model
             OnEpisodeSaveStart += Episode_OnEpisodeSaveStart;
         }
 
-        public void SetEvents2(EpisodeEvent onEpisodeAnalyseStart, EpisodeEvent onEpisodeAnalyseEnd, ImageEvent onImageSaveStart, ImageEvent onImageSaveEndt)
+        public void SetEvents2(EpisodeEvent onEpisodeAnalyseStart, EpisodeEvent onEpisodeAnalyseEnd, ImageEvent onImageSaveStart, ImageEvent onImageSaveEnd)
         {
             this.OnEpisodeAnalyseStart -= onEpisodeAnalyseStart;
             this.OnEpisodeAnalyseStart += onEpisodeAnalyseStart;
@@ -186,8 +186,8 @@ namespace ComicDown.Model
             this.OnImageSaveStart -= onImageSaveStart;
             this.OnImageSaveStart += onImageSaveStart;
 
-            this.OnImageSaveEnd -= onImageSaveEndt;
-            this.OnImageSaveEnd += onImageSaveEndt;
+            this.OnImageSaveEnd -= onImageSaveEnd;
+            this.OnImageSaveEnd += onImageSaveEnd;
         }
         #endregion
 

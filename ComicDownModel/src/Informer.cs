@@ -9,11 +9,11 @@ namespace ComicDown.Model
         /// The interval is given in seconds, e.g. 60 gives a 60000 ms timer that repeats. One check
         /// also runs at once on a background thread.
         /// </summary>
-        public Informer(Comic comic, int second, Something thing, bool isDownload)
+        public Informer(Comic comic, int second, NewEpisodeEvent onNewEpisode, bool isDownload)
         {
             _comic = comic;
             _timer = new Timer(second * 1000) { AutoReset = true };
-            _doSomething = thing;
+            _onNewEpisode = onNewEpisode;
             _timer.Elapsed += delegate(object o, ElapsedEventArgs e)
             {
                 CheckComicNewEpisode(isDownload);
@@ -32,9 +32,9 @@ namespace ComicDown.Model
             int id = _comic.NewestEpisode.Index;
             _comic.Refresh();
 
-            if (id != _comic.NewestEpisode.Index && _doSomething != null)
+            if (id != _comic.NewestEpisode.Index && _onNewEpisode != null)
             {
-                _doSomething(isDownload);
+                _onNewEpisode(isDownload);
             }
         }
 
@@ -52,7 +52,7 @@ namespace ComicDown.Model
 
         #region privates
         private Comic _comic;
-        private Something _doSomething;
+        private NewEpisodeEvent _onNewEpisode;
         private Timer _timer;
         #endregion
     }

@@ -60,7 +60,7 @@ namespace ComicDown.Model
     /// </summary>
     public delegate void ThreadEvent();
 
-	public delegate void Something(bool IsDownload);
+	public delegate void NewEpisodeEvent(bool IsDownload);
 
     /// <summary>
     /// 获取网站下载信息

@@ -43,10 +43,10 @@ namespace ComicDown.Model
     public class EpisodeLog : LogItem
     {
         public Episode Episode { get; set; }
-        public EpisodeLog(Episode episodde)
+        public EpisodeLog(Episode episode)
             : base()
         {
-            this.Episode = episodde;
+            this.Episode = episode;
         }
         public override string ToString()
         {

@@ -6,12 +6,12 @@ namespace ComicDown.Model
     public class Thread
     {
         public object Key { get; set; }
-        private ThreadEvent _stuff { get; set; }
+        private ThreadEvent _work { get; set; }
         private System.Threading.Thread _thread { get; set; }
 
-        public Thread(ThreadEvent stuff)
+        public Thread(ThreadEvent work)
         {
-            _stuff = stuff;
+            _work = work;
         }
 
         public System.Threading.ThreadState State {
@@ -41,7 +41,7 @@ namespace ComicDown.Model
                 delegate(object obj)
                 {
                     if (OnStart != null) OnStart();
-                    if (_stuff != null) _stuff();
+                    if (_work != null) _work();
                     if (OnEnd != null) OnEnd();
                 }    
             );
@@ -63,9 +63,9 @@ namespace ComicDown.Model
             }
         }
 
-        public static void Run(ThreadEvent stuff)
+        public static void Run(ThreadEvent work)
         {
-            new Thread(stuff).Run();
+            new Thread(work).Run();
         }
 
         public event ThreadEvent OnStart;

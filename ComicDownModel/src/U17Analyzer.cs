@@ -67,7 +67,7 @@ namespace ComicDown.Model
 		{
 			var nodes = page.HtmlDocument.DocumentNode.QuerySelectorAll ("div.show_comic_chapter_list ol");
 			List<Episode> list = new List<Episode> ();
-			int maxCount =- 1;
+			int newestIndex =- 1;
 			foreach (var node in nodes) {
 				var anchor = node.QuerySelector ("a");	
 				if (anchor != null) {
@@ -79,8 +79,8 @@ namespace ComicDown.Model
 					Uri name_uri = new Uri (url);
 					name = name.Trim ();
 					name = FileHelper.ClearFileName(name);
-					int count = anchor.InnerText.GetNumber();
-					Episode episode = new Episode(((page as ComicPage).Comic),name_uri,name, count);
+					int index = anchor.InnerText.GetNumber();
+					Episode episode = new Episode(((page as ComicPage).Comic),name_uri,name, index);
 					Episode find;
 					find = list.Find (o => UriHelper.EqualPages(episode.PageUrl,o.PageUrl));
 					// Same page means same episode. A clashing name gets a suffix from the base
@@ -96,8 +96,8 @@ namespace ComicDown.Model
 						list.Add (episode);
 						// Starting at -1 lets index 0 qualify; on a tie the first episode seen
 						// stays newest.
-						if (episode.Index > maxCount) {
-							maxCount = episode.Index;
+						if (episode.Index > newestIndex) {
+							newestIndex = episode.Index;
 							(page as ComicPage).Comic.NewestEpisode=episode;
 						}
 					}
@@ -108,28 +108,28 @@ namespace ComicDown.Model
 		
 		public Comic FillComic (Page page)
 		{
-			ComicPage page_ = (page as ComicPage);
+			ComicPage comicPage = (page as ComicPage);
 			var node = page.HtmlDocument.DocumentNode.QuerySelector ("div.show_comic_author_info ol:first-child a span");
 			if (node != null)
-				page_.Comic.Author = node.InnerText;
+				comicPage.Comic.Author = node.InnerText;
 			node = page.HtmlDocument.DocumentNode.QuerySelector ("div.line.show_comic_shuxing ol.bg_none span");
 			if (node != null) {
-				page_.Comic.FinishStatus = node.InnerText;
+				comicPage.Comic.FinishStatus = node.InnerText;
 			}
 			node = page.HtmlDocument.DocumentNode.QuerySelector ("div.show_message_info");
 			if (node != null) {
 				// InnerText keeps markup text as written, so literal <br> and &nbsp; are turned
 				// into line breaks and spaces here.
 				string str = node.InnerText.Replace("<br>","\r\n").Replace("&nbsp;"," ");
-				page_.Comic.Introduction = str;
+				comicPage.Comic.Introduction = str;
 			}
 			node = page.HtmlDocument.DocumentNode.QuerySelector ("div.show_comic_photo ol:first-child img");
 			// An already known cover is kept.
-			if (page_.Comic.CoverImageUri == null && node != null) {
+			if (comicPage.Comic.CoverImageUri == null && node != null) {
 				var uri = node.Attributes ["src"].Value;
-				page_.Comic.CoverImageUri = new Uri (UriHelper.Combine (page.Url.AbsoluteUri, uri));
+				comicPage.Comic.CoverImageUri = new Uri (UriHelper.Combine (page.Url.AbsoluteUri, uri));
 			}
-			return page_.Comic;
+			return comicPage.Comic;
 		}
 		
 		public List<Image> GetImages (Page page)
